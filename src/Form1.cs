@@ -184,7 +184,7 @@ namespace WindowsApplication1
 				nRet = m_dllPerfectAddress.CheckAddress (strFirmName , strUrbanization , strLine1 , strLine2);
 
 				// A return of 0 means the address was verified unchanged; any other value either
-				// lists possible matches or shows the standardized form.
+				// lists possible matches, shows the standardized form, or shows the error text.
 				if (nRet != 0)
 				{
 					int cmatches = 0;
@@ -217,7 +217,7 @@ namespace WindowsApplication1
 							}
 						}
 					}
-					else
+					else if (nRet == (int) PerfectAddressDLLWrapper.ECheckAddressReturnValues.Address_Standardized)
 					{
 						string strStdFirmName = "";
 						string strStdUrbanization = "";
@@ -226,6 +226,10 @@ namespace WindowsApplication1
 						// typed.
 						m_dllPerfectAddress.GetStdAddress (ref strStdFirmName , ref strStdUrbanization , ref strLine1 , ref strLine2);
 						MessageBox.Show (this , "Standardized Address is:\r\n" + strLine1 + "\r\n" + strLine2);
+					}
+					else
+					{
+						MessageBox.Show (this , strError);
 					}
 
 				}

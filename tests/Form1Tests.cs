@@ -92,7 +92,7 @@ namespace StandardAddressTest.Tests
 					},
 					Standardize(form, "200 Oak", "Springfield IL 62704"));
 
-				Assert.Equal(new[] { "Standardized Address is:\r\n999 ELM ST\r\nSPRINGFIELD IL 62701" },
+				Assert.Equal(new[] { "Address not found" },
 					Standardize(form, "999 elm street", "Springfield IL 62701"));
 			}
 			finally
