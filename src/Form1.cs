@@ -35,9 +35,7 @@ namespace WindowsApplication1
 			{
 				MessageBox.Show(this , "Failed to initialize the Perfect Address DLL");
 
-                int error;
-                error = PerfectAddressDLLWrapper.PerfectAddressDLL.Error();
-				MessageBox.Show(this , "Error Code: " + error);
+				MessageBox.Show(this , "Error Code: " + PerfectAddressDLLWrapper.PerfectAddressDLL.Error());
 			}
 
 		}
@@ -180,8 +178,7 @@ namespace WindowsApplication1
 			// every check must first test Initialized.
 			if (m_dllPerfectAddress.Initialized) {
 				//Verify more address.
-				int nRet;
-				nRet = m_dllPerfectAddress.CheckAddress (strFirmName , strUrbanization , strLine1 , strLine2);
+				int nRet = m_dllPerfectAddress.CheckAddress (strFirmName , strUrbanization , strLine1 , strLine2);
 
 				// A return of 0 means the address was verified unchanged; any other value either
 				// lists possible matches, shows the standardized form, or shows the error text.
