@@ -7,14 +7,14 @@ namespace WindowsApplication1
 {
 	public class Form1 : System.Windows.Forms.Form
 	{
-		private System.Windows.Forms.Label label1;
+		private System.Windows.Forms.Label lblAddress;
 		private System.Windows.Forms.Label lblCityStateZip;
-		private System.Windows.Forms.Label label3;
+		private System.Windows.Forms.Label lblStandardizedAddress;
 		private System.Windows.Forms.Label m_wndStandardizedAddress;
 		private System.Windows.Forms.Button btnStandardize;
 		private System.Windows.Forms.TextBox m_wndAddress;
 		private System.Windows.Forms.TextBox m_wndCityStateZip;
-		private System.Windows.Forms.Button button1;
+		private System.Windows.Forms.Button btnClose;
 
 		private PerfectAddressDLLWrapper.PerfectAddressDLL m_dllPerfectAddress;
 
@@ -62,23 +62,23 @@ namespace WindowsApplication1
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.label1 = new System.Windows.Forms.Label();
+			this.lblAddress = new System.Windows.Forms.Label();
 			this.m_wndAddress = new System.Windows.Forms.TextBox();
 			this.lblCityStateZip = new System.Windows.Forms.Label();
 			this.m_wndCityStateZip = new System.Windows.Forms.TextBox();
 			this.m_wndStandardizedAddress = new System.Windows.Forms.Label();
-			this.label3 = new System.Windows.Forms.Label();
+			this.lblStandardizedAddress = new System.Windows.Forms.Label();
 			this.btnStandardize = new System.Windows.Forms.Button();
-			this.button1 = new System.Windows.Forms.Button();
+			this.btnClose = new System.Windows.Forms.Button();
 			this.SuspendLayout();
 			// 
-			// label1
+			// lblAddress
 			// 
-			this.label1.Location = new System.Drawing.Point(8, 8);
-			this.label1.Name = "label1";
-			this.label1.Size = new System.Drawing.Size(100, 16);
-			this.label1.TabIndex = 0;
-			this.label1.Text = "Address:";
+			this.lblAddress.Location = new System.Drawing.Point(8, 8);
+			this.lblAddress.Name = "lblAddress";
+			this.lblAddress.Size = new System.Drawing.Size(100, 16);
+			this.lblAddress.TabIndex = 0;
+			this.lblAddress.Text = "Address:";
 			// 
 			// m_wndAddress
 			// 
@@ -112,13 +112,13 @@ namespace WindowsApplication1
 			this.m_wndStandardizedAddress.Size = new System.Drawing.Size(232, 152);
 			this.m_wndStandardizedAddress.TabIndex = 4;
 			// 
-			// label3
+			// lblStandardizedAddress
 			// 
-			this.label3.Location = new System.Drawing.Point(8, 120);
-			this.label3.Name = "label3";
-			this.label3.Size = new System.Drawing.Size(232, 23);
-			this.label3.TabIndex = 5;
-			this.label3.Text = "Standardized Address:";
+			this.lblStandardizedAddress.Location = new System.Drawing.Point(8, 120);
+			this.lblStandardizedAddress.Name = "lblStandardizedAddress";
+			this.lblStandardizedAddress.Size = new System.Drawing.Size(232, 23);
+			this.lblStandardizedAddress.TabIndex = 5;
+			this.lblStandardizedAddress.Text = "Standardized Address:";
 			// 
 			// btnStandardize
 			// 
@@ -128,27 +128,27 @@ namespace WindowsApplication1
 			this.btnStandardize.Text = "&Standardize";
 			this.btnStandardize.Click += new System.EventHandler(this.btnStandardize_Click);
 			// 
-			// button1
+			// btnClose
 			// 
-			this.button1.DialogResult = System.Windows.Forms.DialogResult.OK;
-			this.button1.Location = new System.Drawing.Point(248, 272);
-			this.button1.Name = "button1";
-			this.button1.TabIndex = 7;
-			this.button1.Text = "Close";
-			this.button1.Click += new System.EventHandler(this.button1_Click);
+			this.btnClose.DialogResult = System.Windows.Forms.DialogResult.OK;
+			this.btnClose.Location = new System.Drawing.Point(248, 272);
+			this.btnClose.Name = "btnClose";
+			this.btnClose.TabIndex = 7;
+			this.btnClose.Text = "Close";
+			this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
 			// 
 			// Form1
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(328, 302);
-			this.Controls.Add(this.button1);
+			this.Controls.Add(this.btnClose);
 			this.Controls.Add(this.btnStandardize);
-			this.Controls.Add(this.label3);
+			this.Controls.Add(this.lblStandardizedAddress);
 			this.Controls.Add(this.m_wndStandardizedAddress);
 			this.Controls.Add(this.m_wndCityStateZip);
 			this.Controls.Add(this.lblCityStateZip);
 			this.Controls.Add(this.m_wndAddress);
-			this.Controls.Add(this.label1);
+			this.Controls.Add(this.lblAddress);
 			this.Name = "Form1";
 			this.Text = "Standard Address Test";
 			this.ResumeLayout(false);
@@ -240,7 +240,7 @@ namespace WindowsApplication1
 			}
 		}
 
-		private void button1_Click(object sender, System.EventArgs e)
+		private void btnClose_Click(object sender, System.EventArgs e)
 		{
 			Close ();	
 		}

@@ -71,7 +71,7 @@ namespace StandardAddressTest.Tests
 			Assert.Equal(new[] { "Standardized Address is:\r\n100 N MAIN ST\r\nSPRINGFIELD IL 62701" },
 				Standardize(form, "100 north\r\nmain  street.", "springfield, il 62701"));
 
-			Assert.Empty(Boxes(() => ((Button) form.Controls["button1"]).PerformClick()));
+			Assert.Empty(Boxes(() => ((Button) form.Controls["btnClose"]).PerformClick()));
 			Assert.True(form.IsDisposed);
 		}
 
@@ -119,7 +119,7 @@ namespace StandardAddressTest.Tests
 				Assert.Single(lstStandardize);
 				Assert.EndsWith(" DLL was not properly initialized.", lstStandardize[0]);
 
-				List<string> lstClose = Boxes(() => ((Button) form.Controls["button1"]).PerformClick());
+				List<string> lstClose = Boxes(() => ((Button) form.Controls["btnClose"]).PerformClick());
 				Assert.Single(lstClose);
 				Assert.StartsWith("Failed to terminate the ", lstClose[0]);
 			}
